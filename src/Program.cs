@@ -221,8 +221,7 @@ namespace LogAnalyzer
             {
                 // UpdateDelay is stored as a string (see WriteObject), so it is read as a string
                 // and converted; a non-numeric value leaves the 1000 ms default.
-                string delayStr = (string)oin.ReadField("UpdateDelay");
-                UpdateDelay = Convert.ToInt32(delayStr);
+                UpdateDelay = Convert.ToInt32((string)oin.ReadField("UpdateDelay"));
             }
             catch { }
             try
